@@ -94,6 +94,7 @@ public static class Program
     {
         game = new GameObject("Game").AddComponent<GameManager>();
         game.bg_image = Ui("bg", null).GetComponent<Image>();
+        game.bg_image.color = new Color(135, 58, 97, 255) / 255f; // the first of the game's bg_colors
         game.shadow_object = new GameObject("shadow", typeof(SpriteRenderer));
         game.player_object = new GameObject("player", typeof(SpriteRenderer));
         game.player_effect_object = new GameObject("player_effect", typeof(SpriteRenderer));

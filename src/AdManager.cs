@@ -157,7 +157,7 @@ public class AdManager : MonoBehaviour
     // Ad event fired when the interstitial ad is closed.
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
-        
+        this.interstitial.Destroy();
         instance.RequestInterstitial();
         print("HandleInterstitialClosed event received");
     }
@@ -171,6 +171,7 @@ public class AdManager : MonoBehaviour
     // Ad event fired when the reward based video ad has loaded.
     public void HandleRewardBasedVideoLoaded(object sender, EventArgs args)
     {
+        count = 0;
         print("HandleRewardBasedVideoLoaded event received");
     }
 

@@ -138,7 +138,7 @@ public class GameManager : MonoBehaviour
             // reaches the last slot.
             if(score % 7 == 0 && bg_index < (bg_colors.Length - 1))
             {
-                bg_image.DOColor(bg_colors[bg_index++], 1f);
+                bg_image.DOColor(bg_colors[++bg_index], 1f);
             }
             
             Color color = player_object.GetComponent<SpriteRenderer>().color;

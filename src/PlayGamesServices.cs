@@ -84,8 +84,8 @@ public class PlayGamesServices : MonoBehaviour
 
     public void OpenAchievements(string achievementdId, int score, int value)
     {
-        // A score of -1 means unlock outright. Any other value is an increment step, and on
-        // callback it adds 200 times value coins, counting from 900 when none are saved.
+        // A score of -1 means unlock outright. Any other value is an increment step, and once it
+        // succeeds it adds 200 times value coins, counting from 900 when none are saved.
         if (score == -1)
         {
             PlayGamesPlatform.Instance.UnlockAchievement(achievementdId);
@@ -94,7 +94,8 @@ public class PlayGamesServices : MonoBehaviour
         {
             PlayGamesPlatform.Instance.IncrementAchievement(achievementdId, score, (bool success) => {
 
-                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins", 900) + 200 * value);
+                if (success)
+                    PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins", 900) + 200 * value);
             });
         }
     }

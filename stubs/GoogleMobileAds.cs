@@ -55,6 +55,8 @@ namespace GoogleMobileAds.Api
         }
 
         protected virtual void Watch() { }
+
+        public void Destroy() => loaded = false;
     }
 
     public class InterstitialAd : Ad

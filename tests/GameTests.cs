@@ -67,7 +67,7 @@ public class GameTests
         Assert.Equal(3.4f, GameManager.instance.speed, 3);
         string screen = Screen(Type("wait 1"));
         Assert.Contains("score_text scale 1.00 \"7\"", screen);
-        Assert.Contains("bg scale 1.00 color RGBA(0.53, 0.23, 0.38, 1.00)", screen);
+        Assert.Contains("bg scale 1.00 color RGBA(0.67, 0.00, 0.08, 1.00)", screen);
     }
 
     [Fact]
