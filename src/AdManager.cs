@@ -211,7 +211,7 @@ public class AdManager : MonoBehaviour
     // Ad event fired when the user should be rewarded for watching a video.
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
-        (GameManager.instance).continue_again();
+        GameManager.instance.continue_again();
         FirebaseAnalytics.LogEvent("Rewarded Video", "Rewarded", 1);
         
         string type = args.Type;

@@ -205,7 +205,7 @@ public class GameManager : MonoBehaviour
     {
         
         pause_panel.GetComponent<RectTransform>().DOScale(0, 0.3f).SetEase(Ease.InExpo).OnComplete(delegate { pause_panel.SetActive(false); });
-        panel_bg.GetComponent<Image>().DOColor(new Color(0, 0, 0, 0), 0.2f).OnComplete(delegate { panel_bg.SetActive(false); ; });
+        panel_bg.GetComponent<Image>().DOColor(new Color(0, 0, 0, 0), 0.2f).OnComplete(delegate { panel_bg.SetActive(false); });
         DOTween.PlayAll();
     }
 
@@ -232,7 +232,7 @@ public class GameManager : MonoBehaviour
     public void continue_again()
     {
         game_over_panel.GetComponent<RectTransform>().DOScale(0, 0.3f).SetEase(Ease.InExpo).OnComplete(delegate { game_over_panel.SetActive(false); });
-        panel_bg.GetComponent<Image>().DOColor(new Color(0, 0, 0, 0), 0.2f).OnComplete(delegate { panel_bg.SetActive(false); ; });
+        panel_bg.GetComponent<Image>().DOColor(new Color(0, 0, 0, 0), 0.2f).OnComplete(delegate { panel_bg.SetActive(false); });
         // Continuing keeps the score and speed, and only rolls a new target.
         initializing_circles();
     }
